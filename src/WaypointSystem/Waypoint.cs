@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+using UnityEngine;
+
+namespace WaypointSystem{
+	public class Waypoint : MBehaviour {
+		[System.NonSerialized]
+		public float distance;
+		[System.NonSerialized]
+		public Waypoint cameFrom;
+		
+		public List<Waypoint> neighbor = new List<Waypoint>();
+		
+		void Awake() {
+			WaypointController.Nodes.Add(this);
+		}
+	}
+}
