@@ -1,4 +1,5 @@
 using UnityEngine;
+using SaveData = P6Save;
 
 /// <summary>
 /// Only Currency rewards are applied by collect; other types do nothing there.

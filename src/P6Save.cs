@@ -19,6 +19,8 @@ public class P6Save {
     public safeInt gunUnlock = 0;
     public safeInt gemUsed = 0;
     public safeInt coinUsed = 0;
+    public ShepherdMissionEnum currentMission;
+    public safeInt missionProgress = 0;
     public DateTime timeStamp;
     public DateTime saveTime;
     private JSONClass saveJSON = new JSONClass();
@@ -101,12 +103,15 @@ public class P6Save {
         json["gunUnlock"].AsInt = (int)instance.gunUnlock;
         json["gemUsed"].AsInt = (int)instance.gemUsed;
         json["coinUsed"].AsInt = (int)instance.coinUsed;
+        json["coin"].AsInt = (int)instance.coin;
+        json["gem"].AsInt = (int)instance.gem;
         instance.saveTime = DateTime.Now;
         json["timeStamp"] = GameServer.ServerTime.ToString("MM-dd-yyyy HH:mm:ss");
         json["sound"].AsFloat = SystemSettings.SettingData.instance.sfxVolume;
         json["music"].AsFloat = SystemSettings.SettingData.instance.musicVolume;
         json["sensitivity"].AsFloat = SystemSettings.SettingData.instance.sensitivity;
         json["lang"] = SystemSettings.SettingData.instance.language;
+        json["cloudSave"].AsInt = SystemSettings.SettingData.instance.cloudSave;
         json["hash"] = EncryptionHash.Md5Sum(instance.playerID + instance.playerName + instance.coin.ToString() + instance.gem.ToString());
         try {
             PlayerPrefs.SetString("data", StringCipher.Encrypt(json.ToString()));

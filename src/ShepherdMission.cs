@@ -1,5 +1,5 @@
 using UnityEngine;
-using SocialNetworks;
+using SaveData = P6Save;
 using TextLocalization;
 using ZallaDexLogin;
 

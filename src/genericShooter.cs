@@ -91,9 +91,9 @@ public class genericShooter : MonoBehaviour {
 	
 	void Update () {
 
-        // Nothing below runs, including aiming, reloading and firing, unless
+        // Nothing below runs, including aiming, reloading and firing, once
         // GameMain.Instance.isWin is true.
-        if (!GameMain.Instance.isWin)
+        if (GameMain.Instance.isWin)
             return;
 
 		float snappyness = speed*Time.deltaTime;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using GoogleMobileAds;
-using GoogleMobileAds.Api;
-using GoogleMobileAds.Common;
 using UnityEngine.Advertisements;
 
 namespace TelroTro
@@ -91,6 +89,7 @@ namespace TelroTro
 				return;
 
 			cooldownTimer = Time.time;
+			UM_AdManager.instance.ShowInterstitialAd ();
 		}
 		/// <summary>
 		/// Shows the rewarded ad.

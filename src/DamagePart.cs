@@ -1,0 +1,5 @@
+public enum DamagePart
+{
+	Body,
+	Head
+}

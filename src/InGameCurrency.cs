@@ -1,0 +1,5 @@
+public enum InGameCurrency
+{
+	coin,
+	gem
+}

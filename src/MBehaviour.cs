@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's base behaviour; it adds nothing to MonoBehaviour.
+/// </summary>
+public class MBehaviour : MonoBehaviour
+{
+}

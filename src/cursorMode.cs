@@ -1,0 +1,5 @@
+public enum cursorMode
+{
+	CrossHair,
+	Selection
+}

@@ -1,0 +1,7 @@
+public enum enemyState
+{
+	Idle,
+	Alert,
+	Attack,
+	Dead
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity Ads' ShowOptions.
+namespace UnityEngine.Advertisements
+{
+	public class ShowOptions
+	{
+		public string gamerSid;
+		public System.Action<ShowResult> resultCallback;
+	}
+}

@@ -1,0 +1,6 @@
+// Stand-in for the Android native dialog plug-in's answers.
+public enum AndroidDialogResult
+{
+	YES,
+	NO
+}

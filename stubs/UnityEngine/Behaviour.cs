@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Behaviour (Unity engine): a component that can be enabled.
+namespace UnityEngine
+{
+	public class Behaviour : Component
+	{
+		bool _enabled = true;
+
+		public bool enabled {
+			get { return _enabled; }
+			set {
+				_enabled = value;
+				if (go != null)
+					Engine.Sync (this);
+			}
+		}
+
+		public bool isActiveAndEnabled { get { return _enabled && go.activeInHierarchy; } }
+
+		internal void CopyEnabled (Behaviour from)
+		{
+			_enabled = from._enabled;
+		}
+	}
+}

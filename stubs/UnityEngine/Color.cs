@@ -1,0 +1,37 @@
+// Stand-in for UnityEngine.Color (Unity engine).
+namespace UnityEngine
+{
+	public struct Color
+	{
+		public float r, g, b, a;
+
+		public Color (float r, float g, float b, float a = 1f)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public static Color white { get { return new Color (1, 1, 1); } }
+
+		public static Color black { get { return new Color (0, 0, 0); } }
+
+		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f); } }
+
+		public static Color grey { get { return gray; } }
+
+		public static Color magenta { get { return new Color (1, 0, 1); } }
+
+		public static Color Lerp (Color x, Color y, float t)
+		{
+			t = Mathf.Clamp01 (t);
+			return new Color (x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
+		}
+
+		public override string ToString ()
+		{
+			return string.Format (System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+		}
+	}
+}
