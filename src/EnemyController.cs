@@ -52,6 +52,7 @@ public class EnemyController : MonoBehaviour
 
 	public virtual void OnEnable ()
 	{
+		findTarget ();
 		hitPoint = maxHitPoint;
 		state = enemyState.Idle;
 		dmgReceiving = 0f;
@@ -70,6 +71,11 @@ public class EnemyController : MonoBehaviour
 	}
 
 	public virtual void Update ()
+	{
+		findTarget ();
+	}
+
+	void findTarget ()
 	{
 		if (target == null && GameMain.Instance != null && GameMain.Instance.currentPlayer != null)
 			target = GameMain.Instance.currentPlayer.gameObject;

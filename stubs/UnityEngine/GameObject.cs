@@ -70,6 +70,15 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T> ()
+		{
+			var list = new List<T> ();
+			foreach (Component c in components)
+				if (c is T t && !c.destroyed)
+					list.Add (t);
+			return list.ToArray ();
+		}
+
 		public Component GetComponent (Type type)
 		{
 			foreach (Component c in components)

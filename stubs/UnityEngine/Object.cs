@@ -143,6 +143,16 @@ namespace UnityEngine
 				Engine.destroyQueue.Add (obj);
 		}
 
+		/// <summary>The live components of type T on the active objects of the scene.</summary>
+		public static T[] FindObjectsOfType<T> () where T : Object
+		{
+			var found = new List<T> ();
+			foreach (GameObject go in Engine.scene)
+				if (go.activeInHierarchy)
+					found.AddRange (go.GetComponents<T> ());
+			return found.ToArray ();
+		}
+
 		public static void DontDestroyOnLoad (Object obj)
 		{
 		}
