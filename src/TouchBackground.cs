@@ -108,11 +108,17 @@ public class TouchBackground : MonoBehaviour
 		foreach (Draggable other in nonStackables) {
 			if (other == item)
 				continue;
-			Vector3 otherSize = footprint (other), d = other.transform.position - spot;
+			Vector3 otherSize = footprint (other), d = centre (other) - centre (item) + item.transform.position - spot;
 			if (Mathf.Abs (d.x) < (size.x + otherSize.x) / 2f && Mathf.Abs (d.y) < (size.y + otherSize.y) / 2f)
 				return false;
 		}
 		return true;
+	}
+
+	static Vector3 centre (Draggable item)
+	{
+		BoxCollider box = item.collider as BoxCollider;
+		return box == null ? item.transform.position : box.transform.TransformPoint (box.center);
 	}
 
 	static Vector3 footprint (Draggable item)
