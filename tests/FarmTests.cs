@@ -118,16 +118,16 @@ public class FarmTests : SceneTest
 	public void WaypointAgentWalksShortestRouteAndStops ()
 	{
 		WaypointController.Release ();
-		var pos = new[] { new Vector3 (0, 0, 0), new Vector3 (0, 0, 4), new Vector3 (4, 0, 4), new Vector3 (-4, 0, 0), new Vector3 (-4, 0, 4), new Vector3 (9, 0, 9) };
+		var pos = new[] { new Vector3 (0, 0, 0), new Vector3 (0, 0, 2), new Vector3 (4, 0, 4), new Vector3 (-6, 0, 0), new Vector3 (2, 0, 4), new Vector3 (9, 0, 9) };
 		var w = new Waypoint[6];
 		for (int i = 0; i < 6; i++) {
 			w [i] = Make ("w" + i, null, typeof (Waypoint)).GetComponent<Waypoint> ();
 			w [i].transform.position = pos [i];
 		}
 		w [0].neighbor.AddRange (new[] { w [3], w [1] });
-		w [1].neighbor.AddRange (new[] { w [0], w [2] });
-		w [3].neighbor.AddRange (new[] { w [0], w [4] });
-		w [4].neighbor.AddRange (new[] { w [3], w [2] });
+		w [1].neighbor.AddRange (new[] { w [0], w [4] });
+		w [3].neighbor.AddRange (new[] { w [0], w [2] });
+		w [4].neighbor.AddRange (new[] { w [1], w [2] });
 		w [2].transform.rotation = Quaternion.Euler (0, 90, 0);
 		var agent = Make ("agent", null, typeof (WaypointAgent)).GetComponent<WaypointAgent> ();
 		agent.transform.position = new Vector3 (0.5f, 0, 0.5f);

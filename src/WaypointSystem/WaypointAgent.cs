@@ -143,7 +143,7 @@ namespace WaypointSystem{
 					}
 				}
 				
-				if(target.cameFrom != null){
+				if(current == target){
 					break;
 				//from here the node has been traversed already
 				}else{
@@ -152,6 +152,7 @@ namespace WaypointSystem{
 					current = null;
 					if(OP.Count > 0){
 						current = OP[0];
+						foreach(Waypoint open in OP) if(open.distance < current.distance) current = open;
 					}else{
 						break;	
 					}

@@ -109,7 +109,7 @@ namespace UnityEngine
 			for (Type type = from.GetType (); type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour); type = type.BaseType) {
 				foreach (FieldInfo f in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					bool stub = type.Assembly == typeof(Object).Assembly;
-					if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom (f.FieldType) || !(stub || f.IsPublic || f.IsDefined (typeof(SerializeField))))
+					if (f.IsNotSerialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom (f.FieldType) || !(stub || f.IsPublic || f.IsDefined (typeof(SerializeField))))
 						continue;
 					f.SetValue (to, CopyValue (f.GetValue (from), map));
 				}
