@@ -9,22 +9,17 @@ public class camerarotate : MonoBehaviour
 
 	float recoil;
 
-	Quaternion baseRotation;
-
-	void Start ()
-	{
-		baseRotation = transform.localRotation;
-	}
-
+	// Turns by the change only, so whatever else aims the camera keeps its aim.
 	void dorecoil (float amount)
 	{
 		recoil += amount;
-		transform.localRotation = baseRotation * Quaternion.Euler (-recoil, 0f, 0f);
+		transform.localRotation *= Quaternion.Euler (-amount, 0f, 0f);
 	}
 
 	void Update ()
 	{
-		recoil = Mathf.Lerp (recoil, 0f, returnSpeed * Time.deltaTime);
-		transform.localRotation = baseRotation * Quaternion.Euler (-recoil, 0f, 0f);
+		float back = recoil - Mathf.Lerp (recoil, 0f, returnSpeed * Time.deltaTime);
+		recoil -= back;
+		transform.localRotation *= Quaternion.Euler (back, 0f, 0f);
 	}
 }
