@@ -11,6 +11,7 @@ public abstract class SceneTest
 	{
 		Engine.Reset ();
 		P6Save.Reset ();
+		typeof (SystemSettings.SettingData).GetField ("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue (null, null);
 		ZallaDexLogin.GameServer.Reset ();
 		DarkTonic.MasterAudio.MasterAudio.Clear ();
 		UM_AdManager.Reset ();
