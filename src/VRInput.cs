@@ -23,6 +23,7 @@ public class VRInput : MonoBehaviour {
     public void setInput(UILabel label) {
         this.inputingLabel.GetComponentInParent<selectableItem>().isSelected = false;
         this.inputingLabel = label;
+        label.GetComponentInParent<selectableItem>().isSelected = true;
         for (int i = 0; i < this.inputs.Length; ++i) {
             if (this.inputs[i] == label) {
                 this.index = i;
