@@ -45,13 +45,6 @@ namespace UnityEngine
 			floats [name] = dampTime <= 0f ? value : current + (value - current) * Mathf.Clamp01 (deltaTime / dampTime);
 		}
 
-		public float GetFloat (string name)
-		{
-			float v;
-			floats.TryGetValue (name, out v);
-			return v;
-		}
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex)
 		{
 			return new AnimatorStateInfo (state);

@@ -14,8 +14,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return _enabled && go.activeInHierarchy; } }
-
 		internal void CopyEnabled (Behaviour from)
 		{
 			_enabled = from._enabled;

@@ -19,10 +19,5 @@ namespace UnityEngine
 				if (co.owner == this)
 					co.done = true;
 		}
-
-		public static void print (object message)
-		{
-			Debug.Log (message);
-		}
 	}
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
 		public static float time;
 		public static float deltaTime;
 		public static float unscaledDeltaTime;
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount;
 		public static float timeScale = 1f;
 	}

@@ -31,8 +31,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Transform root { get { return parentTransform != null ? parentTransform.root : this; } }
-
 		public Vector3 lossyScale { get { return parentTransform != null ? Vector3.Scale (parentTransform.lossyScale, localScale) : localScale; } }
 
 		public Vector3 position {
@@ -48,11 +46,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles {
 			get { return rotation.eulerAngles; }
 			set { rotation = Quaternion.Euler (value); }
-		}
-
-		public Vector3 localEulerAngles {
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler (value); }
 		}
 
 		public Vector3 forward {
@@ -102,16 +95,6 @@ namespace UnityEngine
 			Quaternion q = Quaternion.AngleAxis (angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
-		}
-
-		public void Rotate (float x, float y, float z)
-		{
-			localRotation = localRotation * Quaternion.Euler (x, y, z);
-		}
-
-		public void LookAt (Vector3 worldPosition)
-		{
-			forward = worldPosition - position;
 		}
 	}
 }
