@@ -58,8 +58,8 @@ public class DemoScene
 		player.playermesh = Add<Animator> ("Body", player.transform).transform;
 
 		CameraShake shake = Add<CameraShake> ("CameraRig", player.transform);
-		shake.transform.localPosition = new Vector3 (0, 0.6f, 0);
 		head = shake.headTrans = player.mycamera = Add<Camera> ("Head", shake.transform).transform;
+		head.localPosition = new Vector3 (0, 0.6f, 0);
 		camerarotate recoil = Add<camerarotate> ("Recoil", head);
 
 		genericShooter gun = Add<genericShooter> ("Gun", recoil.transform);

@@ -31,7 +31,6 @@ public class RunTests : SceneTest
 	[Fact]
 	public void RouteGoesRoundWallOrSkipsEvent ()
 	{
-		Debug.logs.Clear ();
 		DemoScene s = DemoScene.Build ();
 		GameMain.Instance.roomPrefabs = new[] { GameMain.Instance.roomPrefabs [1] };
 		float side = 0;
@@ -62,9 +61,9 @@ public class RunTests : SceneTest
 		UIProgressBar bar = Engine.Find ("HPBar").GetComponent<UIProgressBar> ();
 		s.player.SendMessage ("onDamage", 100f);
 		Engine.Run (0.2f);
-		Assert.NotEqual (new Vector3 (0, 0.6f, 0), cam.localPosition);
+		Assert.NotEqual (Vector3.zero, cam.localPosition);
 		Engine.Run (14.5f);
-		Assert.Equal (new Vector3 (0, 0.6f, 0), cam.localPosition);
+		Assert.Equal (Vector3.zero, cam.localPosition);
 		Assert.Equal (0.9f, bar.value, 4);
 		Engine.Run (5f);
 		Assert.True (bar.value > 0.905f);

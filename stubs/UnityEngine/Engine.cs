@@ -44,7 +44,7 @@ namespace UnityEngine
 				Frame (deltaTime);
 		}
 
-		/// <summary>Destroys the scene and clears the time, the input, the random seed and PlayerPrefs.</summary>
+		/// <summary>Destroys the scene and clears the time, the input, the random seed, PlayerPrefs and the log.</summary>
 		public static void Reset ()
 		{
 			foreach (GameObject go in scene.ToArray ())
@@ -64,6 +64,7 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			Input.Clear ();
 			PlayerPrefs.DeleteAll ();
+			Debug.logs.Clear ();
 			Random.InitState (0);
 			Application.Clear ();
 		}
