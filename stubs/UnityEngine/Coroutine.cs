@@ -26,6 +26,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal bool done;
+		internal readonly int startFrame = Time.frameCount;
 		readonly IEnumerator routine;
 		object waitFor;
 		float resumeAt;

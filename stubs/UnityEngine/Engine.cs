@@ -13,7 +13,8 @@ namespace UnityEngine
 		internal static readonly List<Object> destroyQueue = new List<Object> ();
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo> ();
 
-		/// <summary>Runs one frame: Start for new scripts, FixedUpdate, Update, coroutines, then destroys.</summary>
+		/// <summary>Runs one frame: Start for new scripts, FixedUpdate, Update, the coroutines started before this
+		/// frame, then destroys.</summary>
 		public static void Frame (float deltaTime = 0.02f)
 		{
 			Time.unscaledDeltaTime = deltaTime;
@@ -30,7 +31,7 @@ namespace UnityEngine
 					if (b.started && b.live)
 						Invoke (b, message, null, false);
 			foreach (Coroutine co in coroutines.ToArray ())
-				if (!co.done && co.Ready ())
+				if (!co.done && co.startFrame != Time.frameCount && co.Ready ())
 					co.Step ();
 			coroutines.RemoveAll (co => co.done);
 			FlushDestroyed ();
@@ -104,7 +105,7 @@ namespace UnityEngine
 			Random.InitState (seed);
 		}
 
-		/// <summary>The live objects of the scene with the given name.</summary>
+		/// <summary>The first live object of the scene with the given name.</summary>
 		public static GameObject Find (string name)
 		{
 			foreach (GameObject go in scene)
@@ -122,11 +123,6 @@ namespace UnityEngine
 						if (c is MonoBehaviour b && !b.destroyed)
 							list.Add (b);
 			return list;
-		}
-
-		internal static void Wake (Component c)
-		{
-			Sync (c);
 		}
 
 		/// <summary>Brings every component under go in line with its activeInHierarchy and enabled.</summary>

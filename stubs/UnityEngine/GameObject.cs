@@ -58,7 +58,7 @@ namespace UnityEngine
 			c.gameObject = this;
 			components.Add (c);
 			if (activeInHierarchy)
-				Engine.Wake (c);
+				Engine.Sync (c);
 			return c;
 		}
 
