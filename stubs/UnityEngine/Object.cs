@@ -43,16 +43,12 @@ namespace UnityEngine
 
 		public static Object Instantiate (Object original)
 		{
-			GameObject go = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = Clone (go);
-			return original is GameObject ? copy : (Object)copy.GetComponent (original.GetType ());
+			return Clone (original, null, null);
 		}
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject go = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = Clone (go, position, rotation);
-			return original is GameObject ? copy : (Object)copy.GetComponent (original.GetType ());
+			return Clone (original, position, rotation);
 		}
 
 		public static T Instantiate<T> (T original) where T : Object
@@ -60,11 +56,13 @@ namespace UnityEngine
 			return (T)Instantiate ((Object)original);
 		}
 
-		static GameObject Clone (GameObject original, Vector3? position = null, Quaternion? rotation = null)
+		/// <summary>Copies the object original is or belongs to, and returns the copy of original.</summary>
+		static Object Clone (Object original, Vector3? position, Quaternion? rotation)
 		{
+			GameObject go = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object> ();
-			GameObject copy = CopyTree (original, null, map);
-			copy.name = original.name + "(Clone)";
+			GameObject copy = CopyTree (go, null, map);
+			copy.name = go.name + "(Clone)";
 			if (position.HasValue) {
 				copy.transform.position = position.Value;
 				copy.transform.rotation = rotation.Value;
@@ -73,7 +71,7 @@ namespace UnityEngine
 				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyFields (pair.Key, pair.Value, map);
 			Engine.Activate (copy);
-			return copy;
+			return map [original];
 		}
 
 		static GameObject CopyTree (GameObject original, Transform parent, Dictionary<Object, Object> map)
