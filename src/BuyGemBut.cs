@@ -22,7 +22,6 @@ public class BuyGemBut : MonoBehaviour
 		if (pressed)
 			return;
 		selectedGem = this;
-		if (mall != null)
-			mall.setGemInfo (sku, price);
+		mall.setGemInfo (sku, price);
 	}
 }

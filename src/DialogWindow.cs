@@ -13,8 +13,6 @@ public class DialogWindow : MonoBehaviour
 	public UILabel label;
 	public GameObject window;
 
-	public static Dialog current { get { return queue.Count > 0 ? queue.Peek () : null; } }
-
 	void Awake ()
 	{
 		instance = this;

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's start object: loads the save and sets going the purchase handler, the quit dialog and the
-/// ads.
+/// The game's start object: loads the save, takes the server's stats and sets going the purchase handler,
+/// the quit dialog and the ads.
 /// </summary>
 public class P6Init : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class P6Init : MonoBehaviour
 	void Start ()
 	{
 		P6Save.load ();
+		P6Save.UpdateStats (ZallaDexLogin.GameServer.playerStats);
 		ZalladexIAP.IapController.instance.OnTransactionComplete = P6Mall.OnTransactionCompleted;
 		AndroidQuitDialog.SetActive (true);
 		TelroTro.AdsController.init ();

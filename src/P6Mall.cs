@@ -60,7 +60,7 @@ public class P6Mall : MonoBehaviour {
 			cantBuyMessage.text = string.Empty;
 			buyGunBtn.SetActive(true);
 		}else{
-			cantBuyMessage.text = "Not enough gem";
+			cantBuyMessage.text = cost.currency == InGameCurrency.coin ? "Not enough coin" : "Not enough gem";
 			buyGunBtn.SetActive(false);
 		}
 	}

@@ -11,8 +11,8 @@ using ZallaDexLogin;
 public class ShepherdMission {
 	
 	/// <summary>
-	/// Holds the mission whose reward Rewarded pays. It is set before Generate replaces
-	/// currentMission, because the reward dialog's callback runs later, when the new mission is
+	/// Holds the mission whose reward Rewarded pays. Generate sets it from currentMission before
+	/// that is replaced, because the reward dialog's callback runs later, when the new mission is
 	/// already current.
 	/// </summary>
 	static ShepherdMissionEnum missionCompleted;
@@ -26,6 +26,8 @@ public class ShepherdMission {
 	/// always ends.
 	/// </summary>
 	public static ShepherdMissionEnum Generate() {
+		
+		missionCompleted = SaveData.instance.currentMission;
 		
 		while(true) {
 			
@@ -93,7 +95,6 @@ public class ShepherdMission {
 			
 			SaveData.instance.missionProgress += coin;
 			
-			missionCompleted = SaveData.instance.currentMission;
 		
 			switch(SaveData.instance.currentMission) {
 				
@@ -159,7 +160,6 @@ public class ShepherdMission {
 			
 			SaveData.instance.missionProgress += 1;
 			
-			missionCompleted = SaveData.instance.currentMission;
 			
 			switch(SaveData.instance.currentMission) {
 
@@ -190,7 +190,6 @@ public class ShepherdMission {
 			
 			SaveData.instance.missionProgress += 1;
 			
-			missionCompleted = SaveData.instance.currentMission;
 			
 			switch(SaveData.instance.currentMission) {
 
@@ -225,7 +224,6 @@ public class ShepherdMission {
 		// has a mission in the product class?
 		if((int)SaveData.instance.currentMission >= 10 && (int)SaveData.instance.currentMission <= 14) {
 			
-			missionCompleted = SaveData.instance.currentMission;
 
 			switch(SaveData.instance.currentMission) {
 
@@ -319,7 +317,6 @@ public class ShepherdMission {
 			
 			SaveData.instance.missionProgress += 1;
 			
-			missionCompleted = SaveData.instance.currentMission;
 
 			switch(SaveData.instance.currentMission) {
 				

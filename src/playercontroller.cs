@@ -87,6 +87,8 @@ public class playercontroller : MonoBehaviour
         GetComponent<Collider>().enabled = true;
         transform.parent.transform.position = Vector3.zero;
         hitpoints = maxHitPoint;
+        candidatePaths.Clear();
+        targetSetted = false;
     }
     public void setTargetPos(Vector3 pos)
     {

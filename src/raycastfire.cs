@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The weapon's hit detector: each fire casts projectilecount rays along its forward, spread by
-/// inaccuracy, and damages the enemy each ray hits, marking head hits.
+/// inaccuracy, and damages the living enemy each ray hits, marking the hit head or body.
 /// </summary>
 public class raycastfire : MonoBehaviour
 {
@@ -23,10 +23,9 @@ public class raycastfire : MonoBehaviour
 			if (!Physics.Raycast (ray, out hit, range))
 				continue;
 			EnemyController enemy = hit.transform.GetComponentInParent<EnemyController> ();
-			if (enemy == null)
+			if (enemy == null || enemy.state == enemyState.Dead)
 				continue;
-			if (enemy.NormalHead != null && hit.transform == enemy.NormalHead.transform)
-				enemy.dmgPart = DamagePart.Head;
+			enemy.dmgPart = enemy.NormalHead != null && hit.transform == enemy.NormalHead.transform ? DamagePart.Head : DamagePart.Body;
 			enemy.SendMessage ("onDamage", damage, SendMessageOptions.DontRequireReceiver);
 		}
 	}

@@ -100,9 +100,7 @@ public class EnemyTests : SceneTest
 		Assert.Equal (1, gm.zombieKilled);
 	}
 
-	// Maid breathes, strafes in cool down, screams once at angryHp, then hits 1.5x, runs, is not staggered; a killing head shot breaks her head.
-	[Fact]
-	public void Maid ()
+	MaidController MakeMaid ()
 	{
 		Scene ();
 		var r = new GameObject ("r");
@@ -116,6 +114,35 @@ public class EnemyTests : SceneTest
 		m.transform.position = new Vector3 (0, 0, 1);
 		r.SetActive (true);
 		Engine.Frame ();
+		return m;
+	}
+
+	// Each shot marks head or body: a head shot swallowed by the scream leaves a body kill's head whole; the corpse takes no more hits.
+	[Fact]
+	public void MaidHitPartsAndCorpse ()
+	{
+		MaidController m = MakeMaid ();
+		m.transform.position = new Vector3 (3, 0, 1);
+		m.SendMessage ("onDamage", 50f);
+		var gun = Make ("gun", null, typeof (raycastfire)).GetComponent<raycastfire> ();
+		gun.damage = 60;
+		foreach (float y in new[] { 1.5f, 0f, 1.5f }) {
+			gun.transform.position = m.transform.position + new Vector3 (0, y, -2);
+			gun.SendMessage ("fire");
+			if (m.ani.state == "scream")
+				m.SendMessage ("endScream");
+		}
+		Assert.Equal (enemyState.Dead, m.state);
+		Assert.Equal (1, gm.zombieKilled);
+		Assert.True (m.NormalHead.activeSelf);
+		Assert.False (m.BreakHead.activeSelf);
+	}
+
+	// Maid breathes, strafes in cool down, screams once at angryHp, then hits 1.5x, runs, is not staggered; a killing head shot breaks her head.
+	[Fact]
+	public void Maid ()
+	{
+		MaidController m = MakeMaid ();
 		Assert.True (MasterAudio.IsPlaying (m.transform, "nurseBreath"));
 		Assert.True (m.hats [0].activeSelf);
 		Engine.Run (0.04f);

@@ -7,19 +7,18 @@ using ZallaDexLogin;
 
 public class FarmTests : SceneTest
 {
-	// Generate honours the buildings and announces; a band counts only its own items; closing the reward pays.
+	// Generate honours the buildings and announces; a band counts only its own items; closing the reward pays the finished mission, whatever the new one counted meanwhile.
 	[Fact]
 	public void MissionsAnnounceCountCompleteAndPay ()
 	{
-		while (DialogWindow.current != null)
-			DialogWindow.Close (false);
 		var root = new GameObject ("ui");
 		root.SetActive (false);
 		var w = Make ("dialog", root.transform, typeof (DialogWindow), typeof (UILabel)).GetComponent<DialogWindow> ();
 		w.label = w.GetComponent<UILabel> ();
 		w.window = Make ("window", null);
 		root.SetActive (true);
-		Assert.False (w.window.activeSelf);
+		while (w.window.activeSelf)
+			DialogWindow.Close (false);
 		P6Save.instance.currentMission = ShepherdMission.Generate ();
 		Assert.Equal ("New product mission!", w.label.text);
 		DialogWindow.Close (true);
@@ -35,7 +34,7 @@ public class FarmTests : SceneTest
 		}
 		Assert.Equal (ShepherdMissionEnum.sellWool10, seen.Max ());
 		Assert.Equal (11, seen.Count);
-		while (DialogWindow.current != null)
+		while (w.window.activeSelf)
 			DialogWindow.Close (false);
 		GameServer.BuildList = new Building[0];
 		P6Save.instance.currentMission = ShepherdMissionEnum.sellWool10;
@@ -52,6 +51,10 @@ public class FarmTests : SceneTest
 		Assert.True (w.window.activeSelf);
 		Assert.Equal (0, (int)P6Save.instance.missionProgress);
 		Assert.InRange (P6Save.instance.currentMission, ShepherdMissionEnum.coin1k, ShepherdMissionEnum.sellAny20);
+		ShepherdMission.AddCoinEarned (1);
+		ShepherdMission.AddGrow ();
+		ShepherdMission.AddEvolve ();
+		ShepherdMission.AddProductSold ("P101", 1);
 		DialogWindow.Close (true);
 		Assert.Equal ("Reward: 30 xp and 300 coins", w.label.text);
 		Assert.Equal (0, (int)P6Save.instance.coin);
@@ -113,7 +116,7 @@ public class FarmTests : SceneTest
 		Assert.InRange (d.transform.position.x, 4, 5);
 	}
 
-	// The agent starts at the nearest waypoint, takes the shorter of two routes, turns to the goal and stops.
+	// The agent starts at the nearest waypoint, stops when sent mid-walk where no route leads, takes the shorter of two routes, turns to the goal and stops.
 	[Fact]
 	public void WaypointAgentWalksShortestRouteAndStops ()
 	{
@@ -133,10 +136,13 @@ public class FarmTests : SceneTest
 		agent.transform.position = new Vector3 (0.5f, 0, 0.5f);
 		Engine.Frame ();
 		Assert.Same (w [0], agent.currentWaypoint);
+		agent.SetPath ("w2");
+		Engine.Run (0.2f);
+		Vector3 stop = agent.transform.position;
 		agent.SetPath ("w5");
 		Engine.Run (1);
 		Assert.False (agent.IsMoving);
-		Assert.True (agent.transform.position == new Vector3 (0.5f, 0, 0.5f));
+		Assert.True (agent.transform.position == stop);
 		agent.SetPath ("w2");
 		bool viaB = false;
 		for (int i = 0; i < 1000 && agent.IsMoving; i++) {

@@ -252,14 +252,15 @@ public class MenuTests : SceneTest
 		Assert.True (Application.quitRequested);
 	}
 
-	// Banners show, hide and refresh; the interstitial shows at most once per 120 s; the rewarded ad calls back.
+	// Banners show on load or when asked, hide and refresh; the interstitial shows at most once per 120 s; a rewarded ad is unwatched unless the test finishes it.
 	[Fact]
 	public void Ads ()
 	{
 		AdsController.init ();
 		var ads = UM_AdManager.instance;
-		AdsController.prepareBanner ();
+		AdsController.prepareBanner (false);
 		var b = ads.banners [1];
+		Assert.False (b.IsOnScreen);
 		AdsController.showBanner ();
 		Assert.True (b.IsOnScreen);
 		AdsController.hideBanner ();
@@ -278,8 +279,13 @@ public class MenuTests : SceneTest
 		Engine.Run (2, 1);
 		AdsController.showInterstitial ();
 		Assert.Equal (2, ads.interstitialsShown);
-		var r = ShowResult.Failed;
+		var r = ShowResult.Finished;
+		AdsController.showRewardedAd (x => r = x);
+		Assert.Equal (ShowResult.Failed, r);
+		Advertisement.FinishNextAd ();
 		AdsController.showRewardedAd (x => r = x);
 		Assert.Equal (ShowResult.Finished, r);
+		AdsController.prepareBanner ();
+		Assert.True (ads.banners [2].IsOnScreen);
 	}
 }

@@ -36,7 +36,7 @@ public class RunTests : SceneTest
 		float side = 0;
 		for (int i = 0; i < 200; i++) {
 			Engine.Frame ();
-			side = Mathf.Max (side, Mathf.Abs (s.player.transform.position.x));
+			side = System.Math.Max (side, Mathf.Abs (s.player.transform.position.x));
 		}
 		MapComponent room = Object.FindObjectsOfType<MapComponent> () [0];
 		Assert.True (side > 2.5f);
@@ -78,12 +78,12 @@ public class RunTests : SceneTest
 		Assert.True (s.player.GetComponent<Collider> ().enabled);
 	}
 
-	// Result screen: shows WIN and kills; a press reports the run, credits the coins and starts a new run.
+	// Result screen: shows WIN and kills; a press reports the run, credits the coins and starts a new run from the start, not on the old route.
 	[Fact]
 	public void ResultReportsAndStartsNewRun ()
 	{
 		DemoScene s = DemoScene.Build ();
-		Engine.Frame ();
+		Engine.Run (1.2f);
 		GameMain g = GameMain.Instance;
 		MapComponent first = Object.FindObjectsOfType<MapComponent> () [0];
 		g.isWin = true;
@@ -94,12 +94,14 @@ public class RunTests : SceneTest
 		Assert.Equal ("3", s.zombieNums.text);
 		s.resultPanel.SendMessage ("OnPress", false);
 		Engine.Frame ();
-		Assert.Equal ("{playerLvl:1,xp:0,coin:300,gem:0,roomPassed:2,zombieKilled:3}", GameServer.playerStats.ToString ().Replace ("\"", ""));
+		Assert.Equal ("{playerLvl:1,xp:0,coin:300,gem:10,roomPassed:2,zombieKilled:3}", GameServer.playerStats.ToString ().Replace ("\"", ""));
 		Assert.Equal (300, (int)P6Save.instance.coin);
 		Assert.False (s.resultPanel.activeSelf);
 		Assert.Equal (0, g.zombieKilled + g.roomPassed);
 		MapComponent[] rooms = Object.FindObjectsOfType<MapComponent> ();
 		Assert.True (rooms.Length == 1 && rooms [0] != first);
+		Engine.Run (0.5f);
+		Assert.Equal (Vector3.zero, s.player.transform.parent.position);
 	}
 
 	// Camera: each shake moves the camera and puts it back; moving follows the head; the tilt spring moves on a landing and settles.
@@ -115,7 +117,7 @@ public class RunTests : SceneTest
 			shake ();
 			Engine.Run (0.2f);
 			Assert.NotEqual (Vector3.up, cam.localPosition);
-			turn = Mathf.Max (turn, Quaternion.Angle (Quaternion.identity, cam.localRotation));
+			turn = System.Math.Max (turn, Quaternion.Angle (Quaternion.identity, cam.localRotation));
 			Engine.Run (1f);
 			Assert.Equal (Vector3.up, cam.localPosition);
 		}

@@ -60,6 +60,10 @@ public class ShopSaveTests : SceneTest
 		item.SendMessage ("OnPress", false);
 		Assert.Equal ("Not enough gem", mall.cantBuyMessage.text);
 		Assert.False (mall.buyGunBtn.activeSelf);
+		item.type = InGameCurrency.coin;
+		item.SendMessage ("OnPress", false);
+		Assert.Equal ("Not enough coin", mall.cantBuyMessage.text);
+		item.type = InGameCurrency.gem;
 		P6Save.earnCurrency (InGameCurrency.gem, 40);
 		item.SendMessage ("OnPress", false);
 		Assert.True (mall.buyGunBtn.activeSelf);
@@ -188,7 +192,7 @@ public class ShopSaveTests : SceneTest
 		Assert.Equal (1, SettingData.instance.cloudSave);
 	}
 
-	[Fact] // Currency and xp: earn, pay, canAfford, change notices; earnXp through the server.
+	[Fact] // Currency and xp: earn, pay, canAfford, change notices; earnXp through the server; a new start takes the server's totals.
 	public void CurrencyAndXp ()
 	{
 		var s = P6Save.instance;
@@ -209,6 +213,15 @@ public class ShopSaveTests : SceneTest
 		Assert.Equal (4, (int)s.level);
 		Assert.Equal (35, (int)s.xp);
 		Assert.True (PlayerPrefs.HasKey ("data"));
+		GameServer.playerStats ["coin"].AsInt = 300;
+		P6Save.Reset ();
+		Make ("init", null, typeof (P6Init));
+		Engine.Frame ();
+		s = P6Save.instance;
+		Assert.Equal (270, s.realCoin);
+		Assert.Equal (6, s.realGem);
+		Assert.Equal (4, (int)s.level);
+		Assert.Equal (35, (int)s.xp);
 	}
 
 	[Fact] // GameLog: append, read, clear, encrypted; a foreign value reads as null and is removed.

@@ -6,7 +6,8 @@ namespace GameSecurity
 {
 	/// <summary>
 	/// AES text cipher for the save and the logs: Base64 of a random IV and the encrypted UTF-8 text.
-	/// Decrypt throws on text that this cipher did not make.
+	/// Decrypt throws on text that this cipher did not make: bad Base64, bad padding, or bytes that are not
+	/// strict UTF-8, which catches most tampered blocks.
 	/// </summary>
 	public static class StringCipher
 	{
@@ -28,8 +29,6 @@ namespace GameSecurity
 		public static string Decrypt (string cipherText)
 		{
 			byte[] all = Convert.FromBase64String (cipherText);
-			if (all.Length < 32)
-				throw new CryptographicException ("not a cipher text");
 			using (Aes aes = Aes.Create ()) {
 				aes.Key = key;
 				byte[] iv = new byte[16];

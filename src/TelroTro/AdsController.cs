@@ -42,6 +42,8 @@ namespace TelroTro
 		public static void prepareBanner (bool showOnLoad = true, int x = 0, int y = 0)
 		{
 			bID = UM_AdManager.instance.CreateAdBanner (TextAnchor.UpperCenter);
+			if (showOnLoad)
+				showBanner ();
 		}
 
 		static void OnBannerLoaded (GoogleMobileAdBanner b)

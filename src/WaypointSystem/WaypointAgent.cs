@@ -85,6 +85,7 @@ namespace WaypointSystem{
 		public void SetPath(Waypoint target){
 			path = GetPath(target);
 			if(path == null){
+				arrived = true;
 				return;	
 			}
 			
@@ -152,7 +153,11 @@ namespace WaypointSystem{
 					current = null;
 					if(OP.Count > 0){
 						current = OP[0];
-						foreach(Waypoint open in OP) if(open.distance < current.distance) current = open;
+						foreach(Waypoint open in OP){
+							if(open.distance < current.distance){
+								current = open;
+							}
+						}
 					}else{
 						break;	
 					}

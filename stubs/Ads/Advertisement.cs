@@ -1,11 +1,11 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): no ad network is reached; a shown ad finishes at
-// once when initialized and fails before.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): no ad network is reached, so a shown ad answers as not
+// watched (Failed). Only a test's own call to FinishNextAd makes the next ad shown after initializing finish.
 namespace UnityEngine.Advertisements
 {
 	public static class Advertisement
 	{
 		public static bool isInitialized;
-		public static string lastZone;
+		static bool finishNext;
 
 		public static void Initialize (string appId, bool testMode)
 		{
@@ -14,9 +14,15 @@ namespace UnityEngine.Advertisements
 
 		public static void Show (string zoneId, ShowOptions options)
 		{
-			lastZone = zoneId;
+			bool finished = isInitialized && finishNext;
+			finishNext = false;
 			if (options != null && options.resultCallback != null)
-				options.resultCallback (isInitialized ? ShowResult.Finished : ShowResult.Failed);
+				options.resultCallback (finished ? ShowResult.Finished : ShowResult.Failed);
+		}
+
+		public static void FinishNextAd ()
+		{
+			finishNext = true;
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace ZallaDexLogin
 			stats ["playerLvl"].AsInt = 1;
 			stats ["xp"].AsInt = 0;
 			stats ["coin"].AsInt = 0;
-			stats ["gem"].AsInt = 0;
+			stats ["gem"].AsInt = 10;
 			return stats;
 		}
 

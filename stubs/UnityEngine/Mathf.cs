@@ -34,11 +34,6 @@ namespace UnityEngine
 			return a < b ? a : b;
 		}
 
-		public static float Max (float a, float b)
-		{
-			return a > b ? a : b;
-		}
-
 		public static float Clamp (float value, float min, float max)
 		{
 			return value < min ? min : value > max ? max : value;
