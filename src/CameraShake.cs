@@ -112,7 +112,7 @@ public class CameraShake : MBehaviour
 			if (Time.frameCount == setCurveTime)
 				transform.localPosition += tempPos;
 			else
-				transform.localPosition = tempPos;
+				transform.localPosition = oriPos + tempPos;
 
 			if (!earthquake)
 				transform.localRotation = Quaternion.Euler ((shakeC.Evaluate (t / duration) - 0.5f) * rotForce);

@@ -28,6 +28,9 @@ public class ConfirmationWindow : MonoBehaviour {
 		if(instance.coin != null){
 			instance.coin.enabled = false;	
 		}
+		if(instance.currencyLabel != null){
+			instance.currencyLabel.text = string.Empty;	
+		}
 		instance.window.SetActive(true);
 		instance.cb = callback;
 	}

@@ -33,6 +33,7 @@ public class Draggable : MBehaviour
 	{
 		foreach (SpriteRenderer s in sprites) {
 			s.sortingLayerName = "s" + layer.ToString ();
+			oriLayer = s.sortingLayerID;
 		}
 	}
 

@@ -100,26 +100,20 @@ public class MapComponent : MBehaviour
 		yield return new WaitForSeconds (1f);
 
 		// Orders events by distance along the entrance to exit direction, farthest from the exit
-		// first; without an entrance, by plain distance. The comparer never returns 0.
+		// first; without an entrance, by plain distance. Equal distances compare as 0.
 		events.Sort (delegate(EventBlock A, EventBlock B) {
 
-			float ExitDist1 = Vector3.SqrMagnitude (exit.transform.position - A.transform.position);
-			float ExitDist2 = Vector3.SqrMagnitude (exit.transform.position - B.transform.position);
+			float ExitDist1 = Vector3.Distance (exit.transform.position, A.transform.position);
+			float ExitDist2 = Vector3.Distance (exit.transform.position, B.transform.position);
 			if (tempEntrance != null) {
 				Vector3 entranceToExit = exit.transform.position - tempEntrance.transform.position;
 
 				float Angle1 = Vector3.Angle (exit.transform.position - A.transform.position, entranceToExit) * Mathf.Deg2Rad;
 				float Angle2 = Vector3.Angle (exit.transform.position - B.transform.position, entranceToExit) * Mathf.Deg2Rad;
 
-				if ((ExitDist1 * Mathf.Cos (Angle1)) > (ExitDist2 * Mathf.Cos (Angle2)))
-					return -1;
-				else
-					return 1;
+				return (ExitDist2 * Mathf.Cos (Angle2)).CompareTo (ExitDist1 * Mathf.Cos (Angle1));
 			} else {
-				if (ExitDist1 > ExitDist2)
-					return -1;
-				else
-					return 1;
+				return ExitDist2.CompareTo (ExitDist1);
 			}
 		});
 

@@ -235,6 +235,7 @@ public class P6Save {
             SystemSettings.SettingData.instance.musicVolume = saveJSON["music"].AsFloat;
             SystemSettings.SettingData.instance.language = saveJSON["lang"];
             SystemSettings.SettingData.instance.sensitivity = saveJSON["sensitivity"].AsFloat;
+            SystemSettings.SettingData.instance.cloudSave = saveJSON["cloudSave"].AsInt;
 
             instance.saveJSON = saveJSON;
         }

@@ -16,6 +16,10 @@ public class ScrollViewArrows : MonoBehaviour {
 		stopped();
 	}
 	
+	void OnDestroy(){
+		myScrollView.onStoppedMoving -= stopped;
+	}
+	
 	void stopped(){
 		if(myScrollView.horizontalScrollBar.value < 0.02f){
 			leftArrow.SetActive(false);	

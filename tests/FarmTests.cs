@@ -67,7 +67,7 @@ public class FarmTests : SceneTest
 		Assert.Equal ("0", ShepherdMission.ProgressTotal);
 	}
 
-	// A dragged item follows the touch at MaxSpeed on the top layer, lands clear of a non-stackable item, and
+	// A dragged item follows the touch at MaxSpeed on the top layer, lands clear of a non-stackable item back on the layer InitLayer set, and
 	// a drop outside the area calls its listener once, on the next Update.
 	[Fact]
 	public void DraggedItemFollowsTouchAndLandsOnAllowedSpot ()
@@ -93,6 +93,7 @@ public class FarmTests : SceneTest
 		Draggable d = items [1];
 		d.transform.position = new Vector3 (-2, 0, 5);
 		root.SetActive (true);
+		d.InitLayer (2);
 		Engine.Frame ();
 		d.SendMessage ("OnPress", true);
 		Assert.Equal (7, d.sprites [0].sortingLayerID);
@@ -103,7 +104,7 @@ public class FarmTests : SceneTest
 		Engine.Run (1);
 		d.SendMessage ("OnPress", false);
 		Assert.True (d.transform.position == new Vector3 (3.5f, 0, 5));
-		Assert.Equal (items [0].sprites [0].sortingLayerName, d.sprites [0].sortingLayerName);
+		Assert.Equal ("s2", d.sprites [0].sortingLayerName);
 		int calls = 0;
 		d.AddListener (() => calls++);
 		d.transform.position = new Vector3 (6, 0, 5);

@@ -104,28 +104,29 @@ public class RunTests : SceneTest
 		Assert.Equal (Vector3.zero, s.player.transform.parent.position);
 	}
 
-	// Camera: each shake moves the camera and puts it back; moving follows the head; the tilt spring moves on a landing and settles.
+	// Camera: each shake moves the camera around its rest position and puts it back; moving follows the head; the tilt spring moves on a landing and settles.
 	[Fact]
 	public void CameraShakesFollowsAndTilts ()
 	{
 		Transform cam = Make ("Cam", null).transform, head = Make ("Head", cam).transform;
-		cam.localPosition = Vector3.up;
+		Vector3 rest = Vector3.up * 10;
+		cam.localPosition = rest;
 		cam.gameObject.AddComponent<CameraShake> ().headTrans = head;
 		Engine.Frame ();
 		float turn = 0;
 		foreach (System.Action shake in new System.Action[] { () => CameraShake.earthquake (1f), () => CameraShake.damageShake (0.6f), () => CameraShake.shake (Vector3.one, Vector3.one * 30f) }) {
 			shake ();
 			Engine.Run (0.2f);
-			Assert.NotEqual (Vector3.up, cam.localPosition);
+			Assert.InRange (Vector3.Distance (rest, cam.localPosition), 0.001f, 3f);
 			turn = System.Math.Max (turn, Quaternion.Angle (Quaternion.identity, cam.localRotation));
 			Engine.Run (1f);
-			Assert.Equal (Vector3.up, cam.localPosition);
+			Assert.Equal (rest, cam.localPosition);
 		}
 		Assert.True (turn > 10f);
 		CameraShake.setMove (true);
 		head.localPosition = Vector3.right;
 		Engine.Run (0.1f);
-		Assert.Equal (new Vector3 (1, 1, 0), cam.localPosition);
+		Assert.Equal (new Vector3 (1, 10, 0), cam.localPosition);
 		Transform body = Make ("Body", null).transform, target = Make ("Target", body).transform;
 		body.gameObject.AddComponent<cameraTilt> ().target = target;
 		Engine.Frame ();

@@ -149,12 +149,16 @@ public class ShopSaveTests : SceneTest
 		s.playerName = "Ann";
 		s.gunUnlock = 5;
 		s.coinUsed = 7;
+		s.coin = 300;
+		s.gem = 12;
 		SettingData.instance.language = "fr";
 		SettingData.instance.sfxVolume = 0.25f;
+		SettingData.instance.cloudSave = 1;
 		P6Save.save ();
 		P6Save.Reset ();
 		SettingData.instance.language = "en";
 		SettingData.instance.sfxVolume = 1;
+		SettingData.instance.cloudSave = 0;
 		P6Save.load ();
 		s = P6Save.instance;
 		Assert.Equal ("Ann", s.playerName);
@@ -162,6 +166,7 @@ public class ShopSaveTests : SceneTest
 		Assert.Equal (7, (int)s.coinUsed);
 		Assert.Equal ("fr", SettingData.instance.language);
 		Assert.Equal (0.25f, SettingData.instance.sfxVolume);
+		Assert.Equal (1, SettingData.instance.cloudSave);
 		string data = GameSecurity.StringCipher.Decrypt (PlayerPrefs.GetString ("data"));
 		PlayerPrefs.SetString ("data", GameSecurity.StringCipher.Encrypt (data.Replace ("Ann", "Eve")));
 		P6Save.Reset ();
