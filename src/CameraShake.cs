@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// Single scene camera shaker reached through static methods; they require a live instance after
 /// Start.
 /// </summary>
-public class CameraShake : MBehaviour
+public class CameraShake : MonoBehaviour
 {
 
 	public static CameraShake camShake;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Sends a press and release on enable so the button starts in its default unpressed look.
 /// </summary>
-public class DefaultButton : MBehaviour
+public class DefaultButton : MonoBehaviour
 {
 	private void OnEnable ()
 	{

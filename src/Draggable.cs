@@ -4,7 +4,7 @@ using UnityEngine;
 /// Item dragged toward the touch point at a capped speed and snapped on release to a nearby allowed
 /// spot.
 /// </summary>
-public class Draggable : MBehaviour
+public class Draggable : MonoBehaviour
 {
 	public new Collider collider;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class IntroTextScroll : MBehaviour {
+public class IntroTextScroll : MonoBehaviour {
 	public Vector3 targetPos;
 	public float speed = 1;
 	public float pressedSpeed = 1;

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// A room piece: picks one candidate wall slot as its hidden entrance and another as its exit door,
 /// then aligns itself to the previous room's exit.
 /// </summary>
-public class MapComponent : MBehaviour
+public class MapComponent : MonoBehaviour
 {
 
 	//Information

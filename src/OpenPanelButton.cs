@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class OpenPanelButton : MBehaviour {
+public class OpenPanelButton : MonoBehaviour {
 	static GameObject activePanel;
 	
 	public GameObject targetPanel;

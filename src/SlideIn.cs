@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class SlideIn : MBehaviour {
+public class SlideIn : MonoBehaviour {
 	static GenericTrigger trigger;
 	
 	float flyInTimer;

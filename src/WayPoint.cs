@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class WayPoint : MBehaviour{
+public class WayPoint : MonoBehaviour{
     private BoxCollider col;
 
 	// Use this for initialization

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace WaypointSystem{
-	public class Waypoint : MBehaviour {
+	public class Waypoint : MonoBehaviour {
 		[System.NonSerialized]
 		public float distance;
 		[System.NonSerialized]

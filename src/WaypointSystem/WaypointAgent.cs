@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace WaypointSystem{
-	public class WaypointAgent : MBehaviour {
+	public class WaypointAgent : MonoBehaviour {
 		public Waypoint currentWaypoint;
 		public Waypoint destinationWaypoint;
 		
