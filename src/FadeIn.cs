@@ -22,9 +22,6 @@ public class FadeIn : MonoBehaviour {
 	public GameObject scrollView;
 	bool scrollViewed;
 	
-    public FadeIn() : base() {
-    }
-	
 	public static void Dismiss(){
 		if(trigger != null){
 			trigger();	

@@ -127,7 +127,6 @@ public class MaidController : EnemyController
 		Ray ray = new Ray (transform.position + new Vector3 (0f, 1f, 0f), targetPosition - transform.position);
 
 		RaycastHit hit;
-		hit = new RaycastHit ();
 
 		// Cast from one unit above the feet; anything on the mask blocking the line to the target
 		// except the player drops the enemy back to idle breathing.

@@ -41,7 +41,6 @@ public class PoliceController : EnemyController {
             return;
         }
         Vector3 targetPos = this.target.transform.position;
-        Vector3 rayDir = targetPos - this.transform.position;
         float distance = Vector3.Distance(this.transform.position, targetPos);
         Ray ray = new Ray(this.transform.position + new Vector3(0, 1, 0), targetPos - this.transform.position);
         RaycastHit hit = new RaycastHit();
@@ -108,7 +107,6 @@ public class PoliceController : EnemyController {
         Vector3 targetPos = this.target.transform.position;
         Vector3 dir = targetPos - this.transform.position;
         dir = new Vector3(dir.x, 0, dir.z);
-        Vector3 dirN = dir.normalized;
         float facingDir = Vector3.Angle(dir, this.transform.forward);
         this.rotating = false;
         if (facingDir > 1) {
@@ -128,9 +126,6 @@ public class PoliceController : EnemyController {
 
     private bool checkAlert() {
         Vector3 targetPos = this.target.transform.position;
-        Vector3 dir = targetPos - this.transform.position;
-        dir = new Vector3(dir.x, 0, dir.z);
-        Vector3 dirN = dir.normalized;
         float distance = Vector3.Distance(this.transform.position, targetPos);
         // 轉身後往玩家走
         if (distance > attackRange) {

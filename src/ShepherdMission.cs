@@ -16,9 +16,6 @@ public class ShepherdMission {
 	/// already current.
 	/// </summary>
 	static ShepherdMissionEnum missionCompleted;
-
-	public ShepherdMission() {
-	}
 	
 	/// <summary>
 	/// Picks a random mission the player can do, queues dialogs announcing it and returns it. A

@@ -78,7 +78,6 @@ public class ZombieController : EnemyController {
             return;
         }
         Vector3 targetPos = this.target.transform.position;
-        Vector3 rayDir = targetPos - this.transform.position;
         float distance = Vector3.Distance(this.transform.position, targetPos);
         Ray ray = new Ray(this.transform.position + new Vector3(0, 1, 0), targetPos - this.transform.position);
         RaycastHit hit = new RaycastHit();

@@ -110,7 +110,7 @@ public class genericShooter : MonoBehaviour {
         	
 		// Called every frame while empty. reload ignores the call while an animation plays or a
 		// reload is running.
-		if(currentammo == 0 || currentammo<=0){
+		if(currentammo<=0){
 			reload();
 		}
         

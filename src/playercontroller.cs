@@ -252,7 +252,6 @@ public class playercontroller : MonoBehaviour
         // Each hit restarts the wait before health starts coming back.
         recoverDelay = rDelay;  // 15秒吃到傷害 開始回血
         hitpoints -= damage;
-        Vector3 impact = new Vector3(0, 0.5f, 0);
 
         CameraShake.damageShake(0.5f);
         if (hitpoints <= 0)

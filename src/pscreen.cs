@@ -1,6 +1,4 @@
 using UnityEngine;
 
 public class pscreen : MonoBehaviour {
-	public pscreen() : base() {
-	}
 }

@@ -35,7 +35,7 @@ namespace WaypointSystem{
 		
 		public static void ResetAllNodes(){
 			for ( int i = 0; i < Nodes.Count; i++){
-				Nodes[i].cameFrom = null;;
+				Nodes[i].cameFrom = null;
 			}	
 		}
 		
