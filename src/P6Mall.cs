@@ -53,7 +53,7 @@ public class P6Mall : MonoBehaviour {
 		
 		tempID = itemID;
 		tempCost = cost;
-		if((((int)P6Save.instance.gunUnlock) & (1 << itemID)) > 0){
+		if((P6Save.instance.gunUnlock & (1 << itemID)) > 0){
 			buyGunBtn.SetActive(false);
 			cantBuyMessage.text = "Unlocked";
 		}else if(P6Save.canAfford(cost)){
@@ -86,8 +86,8 @@ public class P6Mall : MonoBehaviour {
 		if(result){
 			Loading.Show();
 			P6Save save = P6Save.instance;
-			save.gunUnlock = (GameSecurity.safeInt)((int)save.gunUnlock | (1 << boughtID));
-			ZallaDexLogin.GameServer.statsQuery(new ZallaDexLogin.StatsQuery(ZallaDexLogin.StatsAction.set, "gunUnlock", (int)P6Save.instance.gunUnlock),OnGunUnlockCompleted);
+			save.gunUnlock = save.gunUnlock | (1 << boughtID);
+			ZallaDexLogin.GameServer.statsQuery(new ZallaDexLogin.StatsQuery(ZallaDexLogin.StatsAction.set, "gunUnlock", P6Save.instance.gunUnlock),OnGunUnlockCompleted);
 		}
 	}
 	

@@ -31,7 +31,7 @@ public class ShepherdMission {
 			// Integer Random.Range excludes the max, so this yields 1 to 17.
 			ShepherdMissionEnum m = (ShepherdMissionEnum)Random.Range(1, 18);
 			
-			if((int)m >=15 && !HasBuilding("BD10")) { // breed missions
+			if(m >= ShepherdMissionEnum.breed1 && !HasBuilding("BD10")) { // breed missions
 				continue;
 			}
 			if(m == ShepherdMissionEnum.sellCheese5 && !HasBuilding("BD09")) {
@@ -49,11 +49,11 @@ public class ShepherdMission {
 			
 			string missionType;
 			
-			if((int)m <= 5) { // coin
+			if(m <= ShepherdMissionEnum.coin5k) { // coin
 				missionType = "coinMission";
-			} else if((int)m <= 9) { // grow or evolve
+			} else if(m <= ShepherdMissionEnum.evolve15) { // grow or evolve
 				missionType = "growMission";
-			} else if((int)m <= 14) { // sell products
+			} else if(m <= ShepherdMissionEnum.sellCheese5) { // sell products
 				missionType = "productMission";
 			} else { // breed missions
 				missionType = "breedMission";
@@ -88,7 +88,7 @@ public class ShepherdMission {
 	/// </summary>
 	public static void AddCoinEarned(int coin) {
 		// check mission state, update mission
-		if((int)SaveData.instance.currentMission > 0 && (int)SaveData.instance.currentMission <= 5) {
+		if(SaveData.instance.currentMission > ShepherdMissionEnum.none && SaveData.instance.currentMission <= ShepherdMissionEnum.coin5k) {
 			
 			SaveData.instance.missionProgress += coin;
 			
@@ -219,7 +219,7 @@ public class ShepherdMission {
 	public static void AddProductSold(string item, int count) {
 		
 		// has a mission in the product class?
-		if((int)SaveData.instance.currentMission >= 10 && (int)SaveData.instance.currentMission <= 14) {
+		if(SaveData.instance.currentMission >= ShepherdMissionEnum.sellAny20 && SaveData.instance.currentMission <= ShepherdMissionEnum.sellCheese5) {
 			
 
 			switch(SaveData.instance.currentMission) {
