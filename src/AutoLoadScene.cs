@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class AutoLoadScene : MonoBehaviour
 {
 	public int scene;
-	float startTime;
+	float endTime;
 	public float delay = 1.5f;
 	public float delay2 = 1.5f;
 
@@ -20,14 +20,14 @@ public class AutoLoadScene : MonoBehaviour
 		// before this object goes away.
 		yield return new WaitForSeconds (delay);
 
-		startTime = Time.time + delay2;
+		endTime = Time.time + delay2;
 
 		// Loaded additively so this scene stays until the loader is destroyed.
 		AsyncOperation lvl = Application.LoadLevelAdditiveAsync (scene);
 
 		yield return lvl;
 
-		while (Time.time < startTime) {
+		while (Time.time < endTime) {
 			yield return null;
 		}
 

@@ -63,9 +63,9 @@ public class Draggable : MonoBehaviour
 
 		// Out-of-bound notices are queued and fired in Update, so listeners run on the main loop
 		// once per frame.
-		if (OoBoundTriggered) {
+		if (outOfBoundTriggered) {
 
-			OoBoundTriggered = false;
+			outOfBoundTriggered = false;
 
 			if (trigger != null)
 				trigger ();
@@ -119,11 +119,11 @@ public class Draggable : MonoBehaviour
 		dragged = true;
 	}
 
-	private bool OoBoundTriggered;
+	private bool outOfBoundTriggered;
 
 	public void OutOfBoundTrigger ()
 	{
-		OoBoundTriggered = true;
+		outOfBoundTriggered = true;
 	}
 
 	private void OnDestroy ()
