@@ -5,11 +5,6 @@ using Xunit;
 
 public class MenuTests : SceneTest
 {
-	static T C<T> (string name, Transform parent) where T : Component
-	{
-		return Make (name, parent, typeof (T)).GetComponent<T> ();
-	}
-
 	static GameObject Off (string name, Transform parent)
 	{
 		var go = Make (name, parent);
@@ -23,20 +18,20 @@ public class MenuTests : SceneTest
 	{
 		var root = Off ("root", null);
 		var tabs = Make ("tabs", root.transform);
-		var t1 = C<ButtonRadioSwitchPanel> ("t1", tabs.transform);
-		var t2 = C<ButtonRadioSwitchPanel> ("t2", tabs.transform);
+		var t1 = Make<ButtonRadioSwitchPanel> (tabs.transform, "t1");
+		var t2 = Make<ButtonRadioSwitchPanel> (tabs.transform, "t2");
 		t1.panel = Off ("tp1", root.transform);
 		t2.panel = Off ("tp2", root.transform);
-		var a = C<OpenPanelButton> ("a", root.transform);
-		var b = C<OpenPanelButton> ("b", root.transform);
+		var a = Make<OpenPanelButton> (root.transform, "a");
+		var b = Make<OpenPanelButton> (root.transform, "b");
 		a.targetPanel = Off ("pa", root.transform);
 		b.targetPanel = Off ("pb", root.transform);
 		a.targetTab = t1;
 		b.targetTab = t2;
-		var sib = C<OpenSiblingPanel> ("sib", root.transform);
+		var sib = Make<OpenSiblingPanel> (root.transform, "sib");
 		sib.defaultButton = t2;
 		sib.gameObject.SetActive (false);
-		var sel = C<DefaultPanelSelect> ("sel", root.transform);
+		var sel = Make<DefaultPanelSelect> (root.transform, "sel");
 		Make ("c1", sel.transform);
 		sel.defaultPanel = Off ("c2", sel.transform).transform;
 		var d = Make ("d", root.transform, typeof (OpenPanelButton));
@@ -72,7 +67,7 @@ public class MenuTests : SceneTest
 	{
 		var root = Off ("root", null);
 		var f = Make ("f", root.transform, typeof (UIWidget), typeof (FadeIn)).GetComponent<FadeIn> ();
-		var s = C<SlideIn> ("s", root.transform);
+		var s = Make<SlideIn> (root.transform, "s");
 		f.fadeInSpeed = f.flyInSpeed = s.flyInSpeed = 2;
 		f.flyInOrigin = s.flyInOrigin = new Vector3 (0, 100, 0);
 		var w = f.GetComponent<UIWidget> ();
@@ -114,10 +109,10 @@ public class MenuTests : SceneTest
 	public void ScrollArrowsAndBarColor ()
 	{
 		var root = Off ("root", null);
-		var sv = C<UIScrollView> ("sv", root.transform);
-		sv.horizontalScrollBar = C<UIProgressBar> ("hb", root.transform);
+		var sv = Make<UIScrollView> (root.transform, "sv");
+		sv.horizontalScrollBar = Make<UIProgressBar> (root.transform, "hb");
 		sv.horizontalScrollBar.value = 0;
-		var arrows = C<ScrollViewArrows> ("arrows", root.transform);
+		var arrows = Make<ScrollViewArrows> (root.transform, "arrows");
 		arrows.myScrollView = sv;
 		arrows.leftArrow = Off ("l", root.transform);
 		arrows.rightArrow = Off ("r", root.transform);
@@ -130,7 +125,7 @@ public class MenuTests : SceneTest
 		Assert.False (arrows.rightArrow.activeSelf);
 		var pb = Make ("pb", null, typeof (UIProgressBar), typeof (ProgressBarColor));
 		var pc = pb.GetComponent<ProgressBarColor> ();
-		pc.sprite = C<UISprite> ("sp", null);
+		pc.sprite = Make<UISprite> (null, "sp");
 		pc.gradient = new Gradient ();
 		pc.gradient.colorKeys = new[] { new GradientColorKey (Color.black, 0), new GradientColorKey (Color.white, 1) };
 		pb.GetComponent<UIProgressBar> ().value = 0.25f;
@@ -145,10 +140,10 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void NguiUtilCalls ()
 	{
-		var s = C<UISprite> ("s", null);
+		var s = Make<UISprite> (null, "s");
 		s.SetSprite (new SpriteInfo ("gem", 40, 30));
 		Assert.Equal (("gem", 40, 30), (s.spriteName, s.width, s.height));
-		var l = C<UILabel> ("l", null);
+		var l = Make<UILabel> (null, "l");
 		l.SetText ("hi");
 		Assert.Equal ("hi", l.text);
 		l.SetLocalizedText ("A061");
@@ -176,10 +171,10 @@ public class MenuTests : SceneTest
 	public void VRKeyboard ()
 	{
 		var root = Off ("root", null);
-		var i1 = C<selectableItem> ("i1", root.transform);
-		var i2 = C<selectableItem> ("i2", root.transform);
-		var vr = C<VRInput> ("vr", root.transform);
-		vr.inputs = new[] { C<UILabel> ("l1", i1.transform), C<UILabel> ("l2", i2.transform) };
+		var i1 = Make<selectableItem> (root.transform, "i1");
+		var i2 = Make<selectableItem> (root.transform, "i2");
+		var vr = Make<VRInput> (root.transform, "vr");
+		vr.inputs = new[] { Make<UILabel> (i1.transform, "l1"), Make<UILabel> (i2.transform, "l2") };
 		root.SetActive (true);
 		Engine.Frame ();
 		Assert.True (i1.isSelected);
@@ -217,7 +212,7 @@ public class MenuTests : SceneTest
 		Engine.Run (0.2f);
 		Assert.Equal (0, intro.GetComponent<UIWidget> ().alpha);
 		Assert.Equal (new[] { 3 }, Application.loadedLevels);
-		var auto = C<AutoLoadScene> ("auto", null);
+		var auto = Make<AutoLoadScene> (null, "auto");
 		auto.scene = 5;
 		auto.delay = auto.delay2 = 1;
 		Engine.Run (0.9f);

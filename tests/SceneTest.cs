@@ -30,4 +30,12 @@ public abstract class SceneTest
 			go.AddComponent (type);
 		return go;
 	}
+
+	/// <summary>
+	/// A new object under parent with the one component T, which it returns; named after T unless a name is given.
+	/// </summary>
+	protected static T Make<T> (Transform parent = null, string name = null) where T : Component
+	{
+		return Make (name ?? typeof (T).Name, parent, typeof (T)).GetComponent<T> ();
+	}
 }

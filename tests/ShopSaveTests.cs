@@ -15,28 +15,23 @@ public class ShopSaveTests : SceneTest
 	BuyGemBut gemBut;
 	UIButton gemTab;
 
-	static T Add<T> (Transform parent = null) where T : Component
-	{
-		return Make (typeof (T).Name, parent, typeof (T)).GetComponent<T> ();
-	}
-
 	void Shop ()
 	{
 		menu = Make ("menu", null);
-		Add<P6Init> ().gameMenu = menu;
-		cw = Add<ConfirmationWindow> ();
-		cw.description = Add<UILabel> (); cw.halfDes = Add<UILabel> (); cw.priceLabel = Add<UILabel> ();
-		cw.gem = Add<UISprite> (); cw.coin = Add<UISprite> ();
+		Make<P6Init> ().gameMenu = menu;
+		cw = Make<ConfirmationWindow> ();
+		cw.description = Make<UILabel> (); cw.halfDes = Make<UILabel> (); cw.priceLabel = Make<UILabel> ();
+		cw.gem = Make<UISprite> (); cw.coin = Make<UISprite> ();
 		cw.window = win = Make ("win", null);
-		yes = Add<ConfirmationButton> ();
-		Add<Loading> ().loadingLabel = spin = Make ("spin", null);
-		fx = Add<TextEffect> ();
-		fx.label = Add<UILabel> ();
+		yes = Make<ConfirmationButton> ();
+		Make<Loading> ().loadingLabel = spin = Make ("spin", null);
+		fx = Make<TextEffect> ();
+		fx.label = Make<UILabel> ();
 		var root = Make ("root", null);
 		root.SetActive (false);
-		mall = Add<P6Mall> (root.transform);
-		mall.gemNums = Add<UILabel> (); mall.coinNums = Add<UILabel> (); mall.costLabel = Add<UILabel> ();
-		mall.gemCost = Add<UILabel> (); mall.cantBuyMessage = Add<UILabel> ();
+		mall = Make<P6Mall> (root.transform);
+		mall.gemNums = Make<UILabel> (); mall.coinNums = Make<UILabel> (); mall.costLabel = Make<UILabel> ();
+		mall.gemCost = Make<UILabel> (); mall.cantBuyMessage = Make<UILabel> ();
 		mall.buyGunBtn = Make ("buyGun", null); mall.buyGemBtn = Make ("buyGem", null);
 		var guns = Make ("guns", mall.transform, typeof (P6Tab));
 		gemTab = Make ("gems", mall.transform, typeof (P6Tab), typeof (UIButton)).GetComponent<UIButton> ();
@@ -46,7 +41,7 @@ public class ShopSaveTests : SceneTest
 		item = Make ("2", guns.transform, typeof (P6ShopItem)).GetComponent<P6ShopItem> ();
 		item.cost = 30;
 		item.type = InGameCurrency.gem;
-		gemBut = Add<BuyGemBut> (gemTab.transform);
+		gemBut = Make<BuyGemBut> (gemTab.transform);
 		gemBut.sku = "x.gem.60";
 		root.SetActive (true);
 		Engine.Frame ();
