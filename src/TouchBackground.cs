@@ -104,11 +104,11 @@ public class TouchBackground : MonoBehaviour
 	/// </summary>
 	static bool isFree (Draggable item, Vector3 spot)
 	{
-		Vector3 size = footprint (item);
+		Vector3 size = footprint (item), at = centre (item) - item.transform.position + spot;
 		foreach (Draggable other in nonStackables) {
 			if (other == item)
 				continue;
-			Vector3 otherSize = footprint (other), d = centre (other) - centre (item) + item.transform.position - spot;
+			Vector3 otherSize = footprint (other), d = centre (other) - at;
 			if (Mathf.Abs (d.x) < (size.x + otherSize.x) / 2f && Mathf.Abs (d.y) < (size.y + otherSize.y) / 2f)
 				return false;
 		}
